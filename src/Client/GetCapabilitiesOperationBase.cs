@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using System.Xml.XPath;
 using System.Xml.Xsl;
 using LANVARIO.Ogc.Ows.Properties;
-using LANVARIO.Ogc.Filter.Client;
 
 namespace LANVARIO.Ogc.Ows.Client
 {

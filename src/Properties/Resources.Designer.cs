@@ -48,7 +48,7 @@ namespace LANVARIO.Ogc.Ows.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to A Server exception was encountered in the processing of the test..
+        ///   Looks up a localized string similar to A Server exception was encountered in the processing of the test. {0}.
         /// </summary>
         public static string AR_SERVEREXCEPTION {
             get {
