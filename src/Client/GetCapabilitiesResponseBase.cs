@@ -215,15 +215,22 @@ namespace LANVARIO.Ogc.Ows.Client
 
 			this._serviceProvider.Name = XmlUtilities.GetChildString(nav, "ProviderName", "http://www.opengis.net/ows");
 
-			// Only the first ProviderSite counts, and from it only the first attribute, whatever
-			// its name, is read as the site.
+			// Only the first ProviderSite counts, and from it the first attribute whose local name
+			// is href (xlink:href) is read as the site.
 			XPathNodeIterator it = nav.SelectChildren("ProviderSite", "http://www.opengis.net/ows");
 			if (it.MoveNext())
 			{
 				XPathNavigator n = it.Current;
 				if (n.MoveToFirstAttribute())
 				{
-					this._serviceProvider.Site = n.Value;
+					do
+					{
+						if (string.Compare(n.LocalName, "href", StringComparison.Ordinal) == 0)
+						{
+							this._serviceProvider.Site = n.Value;
+							break;
+						}
+					} while (n.MoveToNextAttribute());
 				}
 			}
 
