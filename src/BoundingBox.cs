@@ -132,9 +132,9 @@ namespace LANVARIO.Ogc.Ows
                 throw new ArgumentNullException("positionType");
             }
 
-            // A space is put before each minus sign, so "10-5" becomes "10 -5" and parses as two
-            // numbers; an exponent like "1e-5" is split as well.
-            positionType = positionType.Replace("-", " -");
+            // A space is put before each minus sign that does not follow an exponent's 'e' or 'E',
+            // so "10-5" becomes "10 -5" and parses as two numbers, while "1e-5" stays whole.
+            positionType = System.Text.RegularExpressions.Regex.Replace(positionType, "(?<![eE])-", " -");
 
             const char DELIM = ' ';
 

@@ -17,7 +17,7 @@ namespace LANVARIO.Ogc.Ows.Tests
             "<ows:ExceptionReport xmlns:ows=\"http://www.opengis.net/ows\" version=\"1.0.0\">" +
             "<ows:Exception exceptionCode=\"MissingParameterValue\" locator=\"service\"/></ows:ExceptionReport>";
 
-        private static GetCapabilitiesRequestBase NewRequest(ProtocolMethod method, TestServer server)
+        internal static GetCapabilitiesRequestBase NewRequest(ProtocolMethod method, TestServer server)
         {
             GetCapabilitiesRequestBase request = new GetCapabilitiesRequestBase(method, server.Url, "CSW");
             request.AcceptVersions = "2.0.2,2.0.0";
@@ -28,7 +28,7 @@ namespace LANVARIO.Ogc.Ows.Tests
             return request;
         }
 
-        private static GetCapabilitiesResponseBase Run(GetCapabilitiesRequestBase request)
+        internal static GetCapabilitiesResponseBase Run(GetCapabilitiesRequestBase request)
         {
             using (GetCapabilitiesOperationBase operation = new GetCapabilitiesOperationBase())
             {
