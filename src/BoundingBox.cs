@@ -42,8 +42,8 @@ namespace LANVARIO.Ogc.Ows
             _lowerCornerPoint = new Point(lowerCornerCoord1, lowerCornerCoord2);
 			_upperCornerPoint = new Point(upperCornerCoord1, upperCornerCoord2);
 
-            // Point.ToString uses the current culture, so with a comma decimal separator the
-            // string differs from what PublishGml writes.
+            // Point.ToString uses the invariant culture, so the strings parse back through
+            // LowerCorner and UpperCorner.
             _lowerCorner = _lowerCornerPoint.ToString();
             _upperCorner = _upperCornerPoint.ToString();
 		}
@@ -142,8 +142,9 @@ namespace LANVARIO.Ogc.Ows
             positionType = positionType.Trim();
 
             // The split is capped at numDimensions, so extra coordinates stay in the last token
-            // and make its parse throw a FormatException.
-            string[] sd = positionType.Split(delimiters, numDimensions);
+            // and make its parse throw a FormatException; empty tokens between repeated spaces,
+            // e.g. in "1  -2 3", are skipped.
+            string[] sd = positionType.Split(delimiters, numDimensions, StringSplitOptions.RemoveEmptyEntries);
 
             int i = 0;
             foreach (string s in sd)
@@ -171,7 +172,7 @@ namespace LANVARIO.Ogc.Ows
                 // The dimension attribute is written only when a CRS is set, together with
                 // srsName.
                 xmlWriter.WriteAttributeString("srsName", CoordinateReferenceSystem);
-                xmlWriter.WriteAttributeString("srsDimensions", _dimensions.ToString());
+                xmlWriter.WriteAttributeString("srsDimension", _dimensions.ToString());
             }
 
             // Coordinates come from the points, not the strings, and XmlConvert writes them in
@@ -260,7 +261,7 @@ namespace LANVARIO.Ogc.Ows
             /// instance.</returns>
             public override string ToString()
             {
-                return string.Format("{0} {1}", X, Y);
+                return string.Format(CultureInfo.InvariantCulture, "{0} {1}", X, Y);
             }
         }
     

@@ -29,9 +29,9 @@ namespace LANVARIO.Ogc.Ows
             bEqual = String.Compare(prefix1, prefix2, StringComparison.OrdinalIgnoreCase) == 0;
             if (!bEqual && nsr != null)
             {
-                // An unbound prefix resolves to null; two unbound prefixes then compare as equal,
-                // and one unbound and one bound do not.
-                bEqual = String.Compare(nsr.LookupNamespace(prefix1), nsr.LookupNamespace(prefix2), StringComparison.OrdinalIgnoreCase) == 0;
+                // An unbound prefix resolves to null and is equivalent to no other prefix.
+                bEqual = nsr.LookupNamespace(prefix1) != null &&
+                    String.Compare(nsr.LookupNamespace(prefix1), nsr.LookupNamespace(prefix2), StringComparison.OrdinalIgnoreCase) == 0;
             }
             return bEqual;
         }

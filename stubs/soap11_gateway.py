@@ -5,9 +5,9 @@ Usage: soap11_gateway.py PORT TARGET_URL
 
 Listens on 127.0.0.1:PORT. On a POST it takes the element inside the SOAP 1.1 Envelope/Body,
 POSTs it as text/xml to TARGET_URL and answers with the reply inside a SOAP 1.1 Envelope/Body.
-When the reply is an ows:ExceptionReport it answers with a SOAP 1.1 Fault whose Detail, in the
-envelope's namespace and prefix, holds the report. Faults go out with status 200, since the
-client reads no body of an HTTP error status.
+When the reply is an ows:ExceptionReport it answers with a SOAP 1.1 Fault whose detail holds
+the report. Faults go out with status 200, since the client reads no body of an HTTP error
+status.
 """
 import io
 import sys
@@ -47,7 +47,7 @@ class Gateway(BaseHTTPRequestHandler):
             fault = ET.SubElement(body, "{%s}Fault" % SOAP)
             ET.SubElement(fault, "faultcode").text = "env:Server"
             ET.SubElement(fault, "faultstring").text = "OWS exception report"
-            ET.SubElement(fault, "{%s}Detail" % SOAP).append(report)
+            ET.SubElement(fault, "detail").append(report)
         else:
             body.append(report)
 

@@ -210,10 +210,10 @@ namespace LANVARIO.Ogc.Ows.Client
                 string key   = nameValueCollection.GetKey(i);
                 string value = nameValueCollection.GetValues(i)[0];
 
-                // Keys and values go out unescaped, so a value with '&', '=' or spaces changes the
-                // query string as sent.
+                // Values are percent-encoded, so '&', '=' or spaces in a value reach the server
+                // as sent; commas stay, since they separate the items of a list value.
                 sb.AppendFormat
-                    ( "{0}{1}={2}", ( i > 0 ? "&" : ""), key, value );
+                    ( "{0}{1}={2}", ( i > 0 ? "&" : ""), key, Uri.EscapeDataString(value).Replace("%2C", ",") );
             }
 
             return sb.ToString();
@@ -417,8 +417,8 @@ namespace LANVARIO.Ogc.Ows.Client
         
         private void SoapEncodeBegin()
         {
-            // Without a namespace manager no envelope is written, but SoapEncodeEnd still closes
-            // two elements.
+            // Without a namespace manager no envelope is written, and SoapEncodeEnd then closes
+            // none.
             if (_writer == null || _namespaces == null )
             {
                 return;
@@ -432,7 +432,7 @@ namespace LANVARIO.Ogc.Ows.Client
     
         private void SoapEncodeEnd()
         {
-            if (_writer == null)
+            if (_writer == null || _namespaces == null )
             {
                 return;
             }

@@ -225,7 +225,7 @@ namespace LANVARIO.Ogc.Ows.Client
             if (faultNav != null)
             {
                 // find <detail>
-                XPathNavigator f2Nav = FindChild(faultNav, prefix, "Detail");
+                XPathNavigator f2Nav = FindChild(faultNav, "detail");
                 if (f2Nav != null)
                 {
                     IXPathNavigable uNav = FindChild(f2Nav, "ows", "ExceptionReport");
@@ -318,7 +318,7 @@ namespace LANVARIO.Ogc.Ows.Client
                     string locator = XmlUtilities.GetAttributeString(singleExceptionNav, "locator");
                     if (locator != null)
                     {
-                        message = message + " for parameter [" + locator + "]";
+                        message = exCode + " for parameter [" + locator + "]";
                     }
                 }
 

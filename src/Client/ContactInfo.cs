@@ -311,8 +311,7 @@ namespace LANVARIO.Ogc.Ows.Client
             }
             if(_responsibleParty.PositionName != null)
             {
-                // PositionName is written under organisationName, not under a position element.
-                writer.WriteStartElement("organisationName");
+                writer.WriteStartElement("positionName");
                 writer.WriteElementString("gco:CharacterString", _responsibleParty.PositionName);
                 writer.WriteEndElement();
             }

@@ -90,8 +90,9 @@ namespace LANVARIO.Ogc.Ows.Client
         {           
             get
             {
-                // The collection wraps the list itself, so adding through it changes the list, but
-                // the cached joined string is not cleared.
+                // The collection wraps the list itself, so adding through it changes the list;
+                // the cached joined string is cleared so that the next read rebuilds it.
+                _acceptVersionString = null;
                 return new Collection<string>(_acceptVersion);
             }
         }
@@ -203,6 +204,7 @@ namespace LANVARIO.Ogc.Ows.Client
         {
             get
             {
+                _sectionString = null;
                 return new Collection<string>(_sections);
             }
         }
@@ -262,6 +264,7 @@ namespace LANVARIO.Ogc.Ows.Client
         {
             get
             {
+                _acceptFormatsString = null;
                 return new Collection<string>(_acceptFormats);
             }
         }

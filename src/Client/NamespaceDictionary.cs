@@ -40,9 +40,9 @@ namespace LANVARIO.Ogc.Ows.Client
         /// </summary>
         public int Count
         {
-			// Unprefixed URIs count too, so Count can exceed Keys.Count and the number of
-			// enumerated pairs.
-			get { return this._namespaces.Count + this._namespacesNoPrefix.Count; }
+			// Only prefixed pairs count, as only they are enumerated and copied; unprefixed URIs
+			// are not pairs of this dictionary.
+			get { return this._namespaces.Count; }
         }
 
         #endregion
@@ -74,12 +74,15 @@ namespace LANVARIO.Ogc.Ows.Client
         /// <param name="key">DOM-conforming prefix.</param>
         public void RemoveNamespace(string key)
         {
-            // The unprefixed list is searched with the prefix string, and only after a prefixed
-            // entry was removed, so a default-namespace URI is removed only when it equals that
-            // prefix.
-            if (this._namespaces.Remove(key))
+            // As in AddNamespace, a null or empty prefix stands for the unprefixed namespaces,
+            // which are all removed.
+            if (String.IsNullOrEmpty(key))
             {
-                this._namespacesNoPrefix.Remove(key);
+                this._namespacesNoPrefix.Clear();
+            }
+            else
+            {
+                this._namespaces.Remove(key);
             }
         }
         /// <summary>
@@ -225,8 +228,7 @@ namespace LANVARIO.Ogc.Ows.Client
 
 		public bool Contains(KeyValuePair<string, string> item)
         {
-			// Contains, CopyTo and enumeration see only prefixed pairs, so CopyTo with an array
-			// sized to Count leaves trailing slots empty.
+			// Contains, CopyTo and enumeration see only prefixed pairs, as Count does.
 			return ((ICollection<KeyValuePair<string, string>>)this._namespaces).Contains(item);
 		}
 

@@ -11,12 +11,14 @@ namespace LANVARIO.Ogc.Ows.Tests
         private static readonly XNamespace Gml = "http://www.opengis.net/gml";
 
         [Theory]
-        [InlineData("-10.5 -20", -10.5, -20)]
-        [InlineData("10-5", 10, -5)]
-        [InlineData("20 1e-5", 20, 0.00001)]
-        public void CornerFromString_GivesPoint(string corner, double x, double y)
+        [InlineData("-10.5 -20", 2, -10.5, -20)]
+        [InlineData("10-5", 2, 10, -5)]
+        [InlineData("20 1e-5", 2, 20, 0.00001)]
+        [InlineData("1 -2 -3", 3, 1, -2)]
+        public void CornerFromString_GivesPoint(string corner, int dimensions, double x, double y)
         {
             BoundingBox box = new BoundingBox();
+            box.Dimensions = dimensions;
             box.LowerCorner = corner;
             box.UpperCorner = corner;
 
@@ -48,7 +50,7 @@ namespace LANVARIO.Ogc.Ows.Tests
 
             Assert.Equal(Gml + "Envelope", envelope.Name);
             Assert.Equal("epsg:4326", (string)envelope.Attribute("srsName"));
-            Assert.Equal("2", (string)envelope.Attribute("srsDimensions"));
+            Assert.Equal("2", (string)envelope.Attribute("srsDimension"));
             Assert.Equal("-180 -90", (string)envelope.Element(Gml + "lowerCorner"));
             string[] upper = ((string)envelope.Element(Gml + "upperCorner")).Split(' ');
             Assert.Equal(180, XmlConvert.ToDouble(upper[0]));

@@ -91,10 +91,12 @@ namespace LANVARIO.Ogc.Ows.Tests
         {
             using (TestServer server = new TestServer(TestServer.Capabilities))
             {
-                GetCapabilitiesResponseBase response = Run(NewRequest(ProtocolMethod.Get, server));
+                GetCapabilitiesRequestBase request = NewRequest(ProtocolMethod.Get, server);
+                request.UpdateSequence = "7 & 8";
+                GetCapabilitiesResponseBase response = Run(request);
 
                 Assert.Equal(
-                    "?SERVICE=CSW&REQUEST=GetCapabilities&ACCEPTVERSIONS=2.0.2,2.0.0&SECTIONS=ServiceIdentification,OperationsMetadata&UPDATESEQUENCE=7&ACCEPTFORMATS=text/xml",
+                    "?SERVICE=CSW&REQUEST=GetCapabilities&ACCEPTVERSIONS=2.0.2,2.0.0&SECTIONS=ServiceIdentification,OperationsMetadata&UPDATESEQUENCE=7%20%26%208&ACCEPTFORMATS=text%2Fxml",
                     server.Query);
                 AssertCapabilities(response);
             }
@@ -127,6 +129,26 @@ namespace LANVARIO.Ogc.Ows.Tests
             }
         }
 
+        private class OperationWithoutNamespaces : GetCapabilitiesOperationBase
+        {
+            public override WebRequest CreateRequest(IRequest request)
+            {
+                return HandleRequest(request);
+            }
+        }
+
+        [Fact]
+        public void PostSoapWithoutNamespaces_SendsBodyWithoutEnvelope()
+        {
+            using (TestServer server = new TestServer(TestServer.Capabilities))
+            using (OperationWithoutNamespaces operation = new OperationWithoutNamespaces())
+            {
+                WebRequest webRequest = operation.CreateRequest(NewRequest(ProtocolMethod.PostSoap, server));
+                AssertCapabilities((GetCapabilitiesResponseBase)operation.CreateResponse(webRequest));
+                AssertGetCapabilitiesBody(XElement.Parse(server.Body));
+            }
+        }
+
         #region Error paths
 
         [Fact]
@@ -145,7 +167,7 @@ namespace LANVARIO.Ogc.Ows.Tests
         {
             string fault = TestServer.InSoapBody(
                 "<soap:Fault><faultcode>soap:Server</faultcode><faultstring>failed</faultstring>" +
-                "<soap:Detail>" + ExceptionReport + "</soap:Detail></soap:Fault>");
+                "<detail>" + ExceptionReport + "</detail></soap:Fault>");
             using (TestServer server = new TestServer(fault))
             {
                 OwsServerException e = Assert.Throws<OwsServerException>(() => Run(NewRequest(ProtocolMethod.PostSoap, server)));

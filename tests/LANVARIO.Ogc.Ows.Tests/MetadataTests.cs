@@ -39,7 +39,7 @@ namespace LANVARIO.Ogc.Ows.Tests
             ns.AddNamespace("gco", Gco);
             Func<string, string[]> strings = path => party.XPathSelectElements(path + "/gco:CharacterString", ns).Select(e => e.Value).ToArray();
             Assert.Equal(new[] { "Ann Smith" }, strings("individualName"));
-            Assert.Equal(new[] { "Data Manager" }, strings("organisationName"));
+            Assert.Equal(new[] { "Data Manager" }, strings("positionName"));
             Assert.Equal(new[] { "2 High Street" }, strings("contactInfo/CI_Contact/address/CI_Address/deliveryPoint"));
             Assert.Equal(new[] { "Bern" }, strings("contactInfo/CI_Contact/address/CI_Address/city"));
             Assert.Equal(new[] { "3000" }, strings("contactInfo/CI_Contact/address/CI_Address/postalCode"));

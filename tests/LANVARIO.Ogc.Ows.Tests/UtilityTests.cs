@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Xml.Linq;
@@ -40,6 +42,12 @@ namespace LANVARIO.Ogc.Ows.Tests
             Assert.Equal("urn:default", root.GetDefaultNamespace().NamespaceName);
             Assert.Equal("urn:a", root.GetNamespaceOfPrefix("a").NamespaceName);
             Assert.Equal("urn:b", root.GetNamespaceOfPrefix("b").NamespaceName);
+        }
+
+        [Fact]
+        public void NamespaceDictionary_CopiesItsPrefixedPairs()
+        {
+            Assert.Equal(new[] { "a", "b" }, new List<KeyValuePair<string, string>>(ThreeNamespaces()).Select(p => p.Key));
         }
 
         [Fact]
@@ -86,6 +94,7 @@ namespace LANVARIO.Ogc.Ows.Tests
         {
             Assert.True(XmlUtilities.IsEquivalentNamespace("x", "y", Root()));
             Assert.False(XmlUtilities.IsEquivalentNamespace("x", "xml", Root()));
+            Assert.False(XmlUtilities.IsEquivalentNamespace("p", "q", Root()));
         }
 
         [Fact]
