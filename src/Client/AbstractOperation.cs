@@ -338,8 +338,7 @@ namespace LANVARIO.Ogc.Ows.Client
 
             // Turning off Expect: 100-continue makes the body go out with the headers instead of
             // waiting for a server reply first.
-            ServicePoint p = webRequest.ServicePoint;
-            p.Expect100Continue = false;
+            webRequest.ServicePoint.Expect100Continue = false;
 
             // Authentication must be set before the request stream is opened, because headers
             // cannot change after that.

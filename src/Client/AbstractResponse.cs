@@ -168,7 +168,6 @@ namespace LANVARIO.Ogc.Ows.Client
         protected internal void UpdateFromWebResponse()
         {
             XmlDocument responseDoc = new XmlDocument();
-            OwsException oe;
 
             try
             {
@@ -178,8 +177,7 @@ namespace LANVARIO.Ogc.Ows.Client
             }
             catch (Exception e)
             {
-                oe = new OwsServerException(e.Message, e);
-                throw oe;
+                throw new OwsServerException(e.Message, e);
             }
 
             // The raw text is kept before SOAP decoding so callers can see the full reply,
@@ -225,19 +223,19 @@ namespace LANVARIO.Ogc.Ows.Client
             if (faultNav != null)
             {
                 // find <detail>
-                XPathNavigator f2Nav = FindChild(faultNav, "detail");
-                if (f2Nav != null)
+                XPathNavigator detailNav = FindChild(faultNav, "detail");
+                if (detailNav != null)
                 {
-                    IXPathNavigable uNav = FindChild(f2Nav, "ows", "ExceptionReport");
-                    if (uNav != null)
+                    IXPathNavigable reportNav = FindChild(detailNav, "ows", "ExceptionReport");
+                    if (reportNav != null)
                     {
                         // An ows:ExceptionReport in the fault detail always throws from
                         // HandleOwsExceptionReport, so the code below runs only for other faults.
-                        HandleOwsExceptionReport(uNav);
+                        HandleOwsExceptionReport(reportNav);
                     }
                     else
                     {
-                        oe = new OwsServerException(f2Nav.Value);
+                        oe = new OwsServerException(detailNav.Value);
                     }
                 }
 
