@@ -40,11 +40,12 @@ namespace LANVARIO.Ogc.Ows.Client
 
 		private ServiceIdentification _serviceIdentification;
 		private ServiceProvider _serviceProvider;
+		private OperationsMetadata _operationsMetadata;
 		/// <summary>
 		/// Contents is never filled by ParseResults here; it keeps whatever a caller or derived
 		/// class assigns.
 		/// </summary>
-		private	OperationsMetadata _operationsMetadata;		private string _contents;
+		private string _contents;
 		#endregion
 
 		#region Constructors
